@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 /// <summary>
-/// The game's scene, built in code as the engine would load it; art is left blank.
+/// The game's scene, built in code and started as the engine would load it; art is left blank.
 /// </summary>
 public class MainScene
 {
@@ -53,6 +53,7 @@ public class MainScene
         scene.playCubePage = playPage.AddComponent<UIPlayCubePage>();
         scene.playCubePage.bgObj = background;
         scene.playCubePage.appManager = scene.appManager;
+        scene.Settle();
         return scene;
     }
 

@@ -9,7 +9,6 @@ public static class Program
 {
     public static void Main() {
         MainScene scene = MainScene.Load();
-        scene.Settle();
         Print(scene);
 
         string line;

@@ -121,6 +121,9 @@ namespace UnityEngine
                 (component as MonoBehaviour)?.OnDestroyOnce();
             }
             transform.SetParent(null, false);
+            foreach (Component component in components) {
+                component.destroyed = true;
+            }
             destroyed = true;
             s_all.Remove(this);
         }
