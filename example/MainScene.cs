@@ -44,9 +44,10 @@ public class MainScene
         playPage.transform.SetParent(canvas.transform, false);
         scene.playPage = playPage.AddComponent<UIPageBehaviour>();
         scene.playPage.showAnimation = playPage.AddComponent<UIFadeAnimation>();
-        scene.playPage.hideAnimation = playPage.AddComponent<UIFadeAnimation>();
-        ((UIFadeAnimation)scene.playPage.hideAnimation).startAlpha = 1;
-        ((UIFadeAnimation)scene.playPage.hideAnimation).endAlpha = 0;
+        UIFadeAnimation fadeOut = playPage.AddComponent<UIFadeAnimation>();
+        fadeOut.startAlpha = 1;
+        fadeOut.endAlpha = 0;
+        scene.playPage.hideAnimation = fadeOut;
         var background = new GameObject("Background");
         background.SetActive(false);
         background.transform.SetParent(playPage.transform, false);

@@ -31,7 +31,7 @@ public class NavigationTests
 
     private static void RunFrames(int count) {
         for (int i = 0; i < count; ++i) {
-            EngineLoop.RunFrame(1.0f / 60);
+            EngineLoop.RunFrame(MainScene.FrameTime);
         }
     }
 

@@ -20,30 +20,14 @@ namespace Fancy.UINavigation
 			KillRunningAnimation();
 			gameObject.SetActive(true);
 			OnContentWillShow();
-			if (animated && showAnimation != null)
-			{
-				_runningAnimation = showAnimation;
-				showAnimation.StartAnimation(transform, GetCanvasGroup(), OnShowComplete);
-			}
-			else
-			{
-				OnShowComplete();
-			}
+			Animate(animated ? showAnimation : null, OnShowComplete);
 		}
 
 		public void Hide(bool animated = true)
 		{
 			KillRunningAnimation();
 			OnContentWillHide();
-			if (animated && hideAnimation != null)
-			{
-				_runningAnimation = hideAnimation;
-				hideAnimation.StartAnimation(transform, GetCanvasGroup(), OnHideComplete);
-			}
-			else
-			{
-				OnHideComplete();
-			}
+			Animate(animated ? hideAnimation : null, OnHideComplete);
 		}
 
 		public bool IsShown()
@@ -59,6 +43,22 @@ namespace Fancy.UINavigation
 				canvasGroup = gameObject.AddComponent<CanvasGroup>();
 			}
 			return canvasGroup;
+		}
+
+		/// <summary>
+		/// Without an animation, onComplete runs at once.
+		/// </summary>
+		private void Animate(UIAnimation animation, UIAnimation.AnimationDelegate onComplete)
+		{
+			if (animation != null)
+			{
+				_runningAnimation = animation;
+				animation.StartAnimation(transform, GetCanvasGroup(), onComplete);
+			}
+			else
+			{
+				onComplete();
+			}
 		}
 
 		private void KillRunningAnimation()
