@@ -42,9 +42,7 @@ public class CubeTouchInput : MonoBehaviour
         if (!_touchStarted) {
             // Yet to begin touch
             if (Input.GetMouseButtonDown(0)) {
-                // Reads touch 0 while gating on mouse input; Input.GetTouch throws when no touch
-                // is active.
-                _touchStartPosition = Input.GetTouch(0).position;
+                _touchStartPosition = Input.mousePosition;
                 
                 Ray ray = _camera.ScreenPointToRay(_touchStartPosition);
                 if (Physics.Raycast(ray, out var hitInfo, RAYCAST_DISTANCE, Layers.Masks.CubeMask)) {
@@ -58,7 +56,7 @@ public class CubeTouchInput : MonoBehaviour
                 // Reset touch status
                 _touchStarted = false;
             } else {
-                Vector2 currentTouchPosition = Input.GetTouch(0).position;
+                Vector2 currentTouchPosition = Input.mousePosition;
                 Vector2 screenDelta = currentTouchPosition - _touchStartPosition;
                 
                 Ray ray = _camera.ScreenPointToRay(currentTouchPosition);

@@ -43,6 +43,10 @@ namespace UnityEngine
             get { return new Vector3(0, 0, 0); }
         }
 
+        public static implicit operator Vector2(Vector3 v) {
+            return new Vector2(v.x, v.y);
+        }
+
         public float sqrMagnitude {
             get { return x * x + y * y + z * z; }
         }

@@ -88,8 +88,14 @@ namespace UnityEngine
     public static class Input
     {
         private static Vector2? s_touch;
+        private static bool s_mouseOnly;
+        private static Vector2 s_mousePosition;
         private static bool s_touchBegan;
         private static bool s_touchEnded;
+
+        public static Vector3 mousePosition {
+            get { return s_mousePosition; }
+        }
         private static readonly HashSet<KeyCode> s_keysDown = new HashSet<KeyCode>();
 
         public static bool GetMouseButtonDown(int button) {
@@ -101,7 +107,7 @@ namespace UnityEngine
         }
 
         public static Touch GetTouch(int index) {
-            if (index != 0 || s_touch == null) {
+            if (index != 0 || s_touch == null || s_mouseOnly) {
                 throw new ArgumentException("Index out of bounds.");
             }
             return new Touch { position = s_touch.Value };
@@ -115,9 +121,23 @@ namespace UnityEngine
         /// For the host: where the finger is in the coming frame, or null once it is lifted.
         /// </summary>
         public static void SetTouch(Vector2? position) {
+            SetPointer(position, false);
+        }
+
+        /// <summary>
+        /// For the host: where the mouse is with button 0 held in the coming frame, or null once it
+        /// is released; no touch is active.
+        /// </summary>
+        public static void SetMouse(Vector2? position) {
+            SetPointer(position, true);
+        }
+
+        private static void SetPointer(Vector2? position, bool mouseOnly) {
             s_touchBegan = position != null && s_touch == null;
             s_touchEnded = position == null && s_touch != null;
             s_touch = position;
+            s_mouseOnly = mouseOnly;
+            s_mousePosition = position ?? s_mousePosition;
         }
 
         /// <summary>
