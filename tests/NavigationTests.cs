@@ -76,7 +76,7 @@ public class NavigationTests
     }
 
     [Fact]
-    public void GoBackAndGoBackUntilThisPageOnTopUnlessTheTopCannotHide() {
+    public void GoBackUntilThisPageOrTheFirstPageOnTopUnlessTheTopCannotHide() {
         UIPageBehaviour first = AddFirstPage();
         UIPageBehaviour second = AddHidden<UIPageBehaviour>("Second");
         UIPageBehaviour third = AddHidden<UIPageBehaviour>("Third");
@@ -100,6 +100,12 @@ public class NavigationTests
         Assert.True(UIPageBehaviour.IsFirstPageOnTop());
         Assert.True(first.IsShown());
         Assert.False(second.IsShown() || third.IsShown());
+
+        second.SwitchToThisPage(false);
+        PageNavigation.GoBackToFirstPage();
+        Assert.True(UIPageBehaviour.IsFirstPageOnTop());
+        Assert.True(first.IsShown());
+        Assert.False(second.IsShown());
     }
 
     [Fact]
@@ -208,12 +214,11 @@ public class NavigationTests
 
     [Fact]
     public void TestCanvasShowsTheFirstPageOrElseAPopup() {
-        var page = new GameObject("Page");
-        page.transform.SetParent(_canvas, false);
-        page.AddComponent<UIPageBehaviour>();
+        UIPageBehaviour page = AddHidden<UIPageBehaviour>("Page");
         _canvas.gameObject.AddComponent<UITestCanvas>();
         Assert.True(page.GetComponent<UIFirstPage>() != null);
-        Assert.Same(page.GetComponent<UIPageBehaviour>(), UIPageBehaviour.GetPageOnTop());
+        Assert.Same(page, UIPageBehaviour.GetPageOnTop());
+        Assert.True(page.IsShown());
 
         var popupCanvas = new GameObject("Popup Canvas");
         var popup = new GameObject("Popup").AddComponent<UIPopupBehaviour>();

@@ -22,10 +22,11 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Searches this object, then its children in order; inactive objects are skipped.
+        /// Searches this object, then its children in order; inactive objects are skipped unless
+        /// includeInactive.
         /// </summary>
-        public T GetComponentInChildren<T>() {
-            if (!gameObject.activeInHierarchy) {
+        public T GetComponentInChildren<T>(bool includeInactive = false) {
+            if (!includeInactive && !gameObject.activeInHierarchy) {
                 return default(T);
             }
             T component = GetComponent<T>();
@@ -33,7 +34,7 @@ namespace UnityEngine
                 return component;
             }
             foreach (Transform child in transform) {
-                component = child.GetComponentInChildren<T>();
+                component = child.GetComponentInChildren<T>(includeInactive);
                 if (component != null) {
                     return component;
                 }

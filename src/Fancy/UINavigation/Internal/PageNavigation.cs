@@ -165,11 +165,15 @@ namespace Fancy.UINavigation.Internal
 
 		public static void GoBackToFirstPage()
 		{
-			// Keeps only the bottom entry and hides the others without animation.
+			// Keeps only the bottom entry, hides the others without animation and uncovers it.
 			while (s_history.Count > 1)
 			{
 				UIPageBehaviour upage = s_history.Pop();
 				upage.Hide(animated: false);
+			}
+			if (s_history.Count > 0)
+			{
+				s_history.Peek().SetCovered(false);
 			}
 		}
 

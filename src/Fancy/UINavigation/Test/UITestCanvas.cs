@@ -12,14 +12,14 @@ namespace Fancy.UINavigation.Test
 		{
 			// Pages take precedence: popups are searched only when no page is found. Only the
 			// first component found is shown, without animation.
-			UIPageBehaviour page = GetComponentInChildren<UIPageBehaviour>();
+			UIPageBehaviour page = GetComponentInChildren<UIPageBehaviour>(true);
 			if (page != null)
 			{
 				// search in childeren for page-mode UI
 				if (page.GetComponent<UIFirstPage>() == null)
 				{
-					// AddComponent runs Awake at once on an active object, so the page is
-					// registered as first page before Show below.
+					// On a hidden page, Awake runs when Show below activates it, which registers
+					// the page as first page.
 					page.gameObject.AddComponent<UIFirstPage>();
 				}
 				page.Show(animated: false);
