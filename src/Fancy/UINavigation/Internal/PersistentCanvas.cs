@@ -65,9 +65,8 @@ namespace Fancy.UINavigation.Internal
 				if (go != null)
 				{
 					Destroy(go);
-					return true;
 				}
-				return false;
+				return true;
 			});
 		}
 
