@@ -1,3 +1,4 @@
+using System;
 using Fancy.UINavigation;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -144,14 +145,16 @@ public class MainScene
     }
 
     /// <summary>
-    /// A finger goes down at one screen point, moves to another and is lifted, a frame each.
+    /// A finger, or the mouse where no touch is active, goes down at one screen point, moves to
+    /// another and is lifted, a frame each.
     /// </summary>
-    public void Drag(Vector2 from, Vector2 to) {
-        Input.SetTouch(from);
+    public void Drag(Vector2 from, Vector2 to, bool mouse = false) {
+        Action<Vector2?> press = mouse ? Input.SetMouse : Input.SetTouch;
+        press(from);
         EngineLoop.RunFrame(FrameTime);
-        Input.SetTouch(to);
+        press(to);
         EngineLoop.RunFrame(FrameTime);
-        Input.SetTouch(null);
+        press(null);
         EngineLoop.RunFrame(FrameTime);
     }
 }

@@ -115,13 +115,8 @@ public class CubeTests
             _scene.Settle();
         }, p => p.y > 1, p => U(U(U(p))));
 
-        // The same drag with a mouse, where no touch is active
         AssertTurn(cube, () => {
-            Input.SetMouse(new Vector2(194, 1071));
-            _scene.RunFrames(1);
-            Input.SetMouse(new Vector2(410, 935));
-            _scene.RunFrames(1);
-            Input.SetMouse(null);
+            _scene.Drag(new Vector2(194, 1071), new Vector2(410, 935), mouse: true);
             _scene.Settle();
         }, p => p.y > 1, p => U(U(U(p))));
     }

@@ -89,14 +89,13 @@ namespace UnityEngine
     {
         private static Vector2? s_touch;
         private static bool s_mouseOnly;
-        private static Vector2 s_mousePosition;
         private static bool s_touchBegan;
         private static bool s_touchEnded;
+        private static readonly HashSet<KeyCode> s_keysDown = new HashSet<KeyCode>();
 
         public static Vector3 mousePosition {
-            get { return s_mousePosition; }
+            get { return s_touch.GetValueOrDefault(); }
         }
-        private static readonly HashSet<KeyCode> s_keysDown = new HashSet<KeyCode>();
 
         public static bool GetMouseButtonDown(int button) {
             return button == 0 && s_touchBegan;
@@ -137,7 +136,6 @@ namespace UnityEngine
             s_touchEnded = position == null && s_touch != null;
             s_touch = position;
             s_mouseOnly = mouseOnly;
-            s_mousePosition = position ?? s_mousePosition;
         }
 
         /// <summary>
