@@ -259,33 +259,33 @@ public class CubeRotation : MonoBehaviour
         _rotationEndAngle = s_angleLookUp[value];
         // Groups repeat axis order x, y, z every three groups (R, U, F, ...), so group index mod 3
         // picks the Euler component; e.g. value 9 is group 2, axis z.
-        int angleTableIndex = value / 4;
-        _rotatingAngleIndex = angleTableIndex % 3;
+        int groupIndex = value / 4;
+        _rotatingAngleIndex = groupIndex % 3;
     }
 
     private static float[] s_angleLookUp;
     private void BuildAngleLookUpTable() {
         s_angleLookUp = new float[(int)OperationEnd];
         for (CubeOperation i = CubeOperation.R; i < OperationEnd; i += 4) {
-            float sig;
+            float sign;
             // These moves turn the opposite way about their axis from the rest, so their angles
             // are negated.
             if (i == CubeOperation.F || i == CubeOperation.L || i == CubeOperation.D || 
                     i == CubeOperation.f || i == CubeOperation.l || i == CubeOperation.d || 
                     i == CubeOperation.M || i == CubeOperation.E || i == CubeOperation.S || 
                     i == CubeOperation.z) {
-                sig = -1.0f;
+                sign = -1.0f;
             } else {
-                sig = 1.0f;
+                sign = 1.0f;
             }
 
             int ord = (int)i;
             // Per group: 90, 180, -90, -180 times the sign; the table is static and shared by
             // every instance.
-            s_angleLookUp[ord]     = 90.0f * sig;
-            s_angleLookUp[ord + 1] = 180.0f * sig;
-            s_angleLookUp[ord + 2] = -90.0f * sig;
-            s_angleLookUp[ord + 3] = -180.0f * sig;
+            s_angleLookUp[ord]     = 90.0f * sign;
+            s_angleLookUp[ord + 1] = 180.0f * sign;
+            s_angleLookUp[ord + 2] = -90.0f * sign;
+            s_angleLookUp[ord + 3] = -180.0f * sign;
         }
     }
 

@@ -21,12 +21,12 @@ public class Database : ScriptableObject {
 	}
 
 	public CubeSkinData GetSkinData(string id) {
-		CubeSkinData r = null;
+		CubeSkinData skin;
 		// Unknown ids give null; a null id throws from the dictionary.
-		if (!_skinDict.TryGetValue(id, out r)) {
+		if (!_skinDict.TryGetValue(id, out skin)) {
 			return null;
 		}
-		return r;
+		return skin;
 	}
 
 	private Dictionary<string, CubeSkinData> _skinDict;

@@ -10,9 +10,9 @@ public static class ShuffleUtils
 	public static List<T> Shuffle<T>(this List<T> list) {
 		int count = list.Count;
         for (int i = 0; i < count; ++i) {
-            int s = i + UnityEngine.Random.Range(0, count - i);
-            T obj = list[s];
-            list[s] = list[i];
+            int index = i + UnityEngine.Random.Range(0, count - i);
+            T obj = list[index];
+            list[index] = list[i];
             list[i] = obj;
         }
 		return list;
