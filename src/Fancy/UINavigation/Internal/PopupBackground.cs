@@ -65,11 +65,10 @@ namespace Fancy.UINavigation.Internal
 			GameObject go = new GameObject("Popup Background");
 			// Stretched to fill its parent, with anchors at the corners and zero offsets.
 			RectTransform rctrans = go.AddComponent<RectTransform>();
-			Vector2 zero = new Vector2(0, 0);
-			rctrans.anchorMin = zero;
-			rctrans.anchorMax = new Vector2(1, 1);
-			rctrans.offsetMin = zero;
-			rctrans.offsetMax = zero;
+			rctrans.anchorMin = Vector2.zero;
+			rctrans.anchorMax = Vector2.one;
+			rctrans.offsetMin = Vector2.zero;
+			rctrans.offsetMax = Vector2.zero;
 
 			// RequireComponent adds the Image before this component, so Awake finds it.
 			return go.AddComponent<PopupBackground>();
