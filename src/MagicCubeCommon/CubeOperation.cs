@@ -17,20 +17,17 @@ namespace MagicCubeCommon
     [Serializable]
     public enum CubeOperation
     {
+        // Members take implicit values from 0 in steps of one, and these numbers are the stored
+        // codes. Inserting or reordering a member shifts every later code and changes the meaning
+        // of saved sequences.
+        // Each group holds four variants in the same order, so value % 4 gives 0 turn, 1 half, 2
+        // inverse, 3 inverse half, and value / 4 gives the group. For example, Ui is 6.
+
         #region 基础层操作（右 / 上 / 前 / 左 / 下 / 后）
         // 右层（R = Right，2=180 度，i=逆时针）
         R,
-        /// <summary>
-        /// Members take implicit values from 0 in steps of one, and these numbers are the stored
-        /// codes. Inserting or reordering a member shifts every later code and changes the meaning
-        /// of saved sequences.
-        /// </summary>
         R2,
         Ri,
-        /// <summary>
-        /// Each group holds four variants in the same order, so value % 4 gives 0 turn, 1 half, 2
-        /// inverse, 3 inverse half, and value / 4 gives the group. For example, Ui is 6.
-        /// </summary>
         Ri2,
 
         // 上层（U = Up，2=180 度，i=逆时针）
@@ -124,10 +121,8 @@ namespace MagicCubeCommon
 
         #region 整体旋转操作（沿 3 轴）
         // x 轴整体旋转（2=180 度，i=逆时针）
+        // The whole-cube groups start at 60, so zi2 is 71, the last of 72 codes.
         x,
-        /// <summary>
-        /// The whole-cube groups start at 60, so zi2 is 71, the last of 72 codes.
-        /// </summary>
         x2,
         xi,
         xi2,
