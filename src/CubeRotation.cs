@@ -74,7 +74,7 @@ public class CubeRotation : MonoBehaviour
         shuffleQueue.Add(CubeOperation.B, 2);
         shuffleQueue.Add(CubeOperation.Bi, 2);
 
-        // Twelve draws from twelve entries use each face move exactly twice.
+        // Twelve draws from the 24 entries use each face move at most twice.
         for (int i = 0; i < 12; ++i) {
             // Non-animated turns finish at once, so the _rotating guard never rejects a scramble
             // step.
